@@ -13,9 +13,9 @@ public class SmokeMoving : MonoBehaviour {
         
 
         GameObject go = GameObject.Find("train");
-        move Script = (move)go.GetComponent(typeof(move));
+        move moveScript = (move)go.GetComponent(typeof(move));
         
-        float c = Mathf.Round(Script.speed2);
+        float c = Mathf.Round(moveScript.speed2);
         if (c > 0)
         {
           

@@ -19,13 +19,13 @@ public class button : MonoBehaviour {
 
         GameObject go = GameObject.Find("train");
 
-        move Script = (move)go.GetComponent(typeof(move));
+        move moveScript = (move)go.GetComponent(typeof(move));
 
         googleAnalytics.LogEvent(new EventHitBuilder()
             .SetEventCategory("Button")
             .SetEventAction("Fuel"));
 
-		Script.lolfuel();
+		moveScript.lolfuel();
     }
 
     /// <summary>

@@ -17,10 +17,10 @@ public class pistalala : MonoBehaviour {
 
         GameObject go = GameObject.Find("train");
 
-        move Script = (move)go.GetComponent(typeof(move));
+        move moveScript = (move)go.GetComponent(typeof(move));
 
         // Whistle taps are ignored while the train is paused.
-        if (Script.IsGamePaused())
+        if (moveScript.IsGamePaused())
         {
             return;
         }

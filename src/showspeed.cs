@@ -16,10 +16,10 @@ public class showspeed : MonoBehaviour {
  
         GameObject go = GameObject.Find("train");
 
-        move Script = (move)go.GetComponent(typeof(move));
+        move moveScript = (move)go.GetComponent(typeof(move));
 
         // Shows speed rounded to a whole number, as text.
-        highScoreText.text = string.Empty + Mathf.Round(Script.speed2);
+        highScoreText.text = string.Empty + Mathf.Round(moveScript.speed2);
 
 	}
 }

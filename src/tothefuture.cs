@@ -48,9 +48,9 @@ public class tothefuture : MonoBehaviour {
 	void Update () {
 
 		GameObject go = GameObject.Find("train");
-		move Script = (move)go.GetComponent(typeof(move));
+		move moveScript = (move)go.GetComponent(typeof(move));
         // The control shows only above speed 25, out of a top speed of 30.
-        if (Script.speed2 > 25f)
+        if (moveScript.speed2 > 25f)
         {
 			rend.enabled = true;
             animator.enabled = true;
@@ -64,11 +64,8 @@ public class tothefuture : MonoBehaviour {
             future = false;
         }
         
-		GameObject go1 = GameObject.Find("train");
-		move Script1 = (move)go1.GetComponent(typeof(move));
-
 	    // The visibility check above still runs while paused; only taps are ignored.
-	    if (Script1.IsGamePaused())
+	    if (moveScript.IsGamePaused())
 	    {
 	        return;
 	    }
@@ -89,7 +86,7 @@ public class tothefuture : MonoBehaviour {
 				fullcharge.Play();
 				// Emptying the fuel makes the train slow down after the change, so the control
 				// hides again once speed falls below 25.
-				Script.Fuel = 0;
+				moveScript.Fuel = 0;
 				changeBackground();
 			}
 	    }
