@@ -15,8 +15,8 @@ public class SmokeMoving : MonoBehaviour {
         GameObject go = GameObject.Find("train");
         move moveScript = (move)go.GetComponent(typeof(move));
         
-        float c = Mathf.Round(moveScript.speed2);
-        if (c > 0)
+        float roundedSpeed = Mathf.Round(moveScript.speed2);
+        if (roundedSpeed > 0)
         {
           
             // The buffer is sized from the live count so GetParticles can fill every current
@@ -24,22 +24,22 @@ public class SmokeMoving : MonoBehaviour {
             ParticleSystem.Particle[] points = new ParticleSystem.Particle[particleSystem.particleCount];
             int numParticlesAlive = particleSystem.GetParticles(points);
 
-            // Both bounds are negative, so smoke drifts backward faster as speed rises; at c = 15
+            // Both bounds are negative, so smoke drifts backward faster as speed rises; at speed 15
             // the range is -2 to -3.
-            float min = c / 7.5f * -1;
-            float max = c / 5f * -1;
+            float min = roundedSpeed / 7.5f * -1;
+            float max = roundedSpeed / 5f * -1;
             for (int i = 0; i < numParticlesAlive; i++)
             {
                 float x = Random.Range(min, max);
                 // Upward drift between 0.5 and 1 regardless of speed.
-                float z = Random.Range(1f, 0.5f);
+                float y = Random.Range(1f, 0.5f);
 
-                points[i].velocity = new Vector3(x, z, 0.0f);
+                points[i].velocity = new Vector3(x, y, 0.0f);
             }
 
             particleSystem.SetParticles(points, numParticlesAlive);
-            // Emission grows with speed; at c = 0 this line is skipped, and at c = 30 it gives 60.
-            particleSystem.GetComponent<ParticleSystem>().emissionRate = (c+10)*1.5f;
+            // Emission grows with speed; at speed 0 this line is skipped, and at 30 it gives 60.
+            particleSystem.GetComponent<ParticleSystem>().emissionRate = (roundedSpeed+10)*1.5f;
         }
 	}
 	
