@@ -212,9 +212,9 @@ public class move : MonoBehaviour {
 			Fuel = 30F;
 
 			// The coal object's button component plays the refuel sound.
-			GameObject go1 = GameObject.Find("coal");
-			button Script1 = (button)go1.GetComponent (typeof(button));
-			Script1.playsound ();
+			GameObject go = GameObject.Find("coal");
+			button coalButton = (button)go.GetComponent (typeof(button));
+			coalButton.playsound ();
 
 
 		}
