@@ -103,13 +103,13 @@ public class tothefuture : MonoBehaviour {
 
         randomBackgroundOld = randomBackground;
 
-		Vector3 train1 = GameObject.Find("train").transform.position;
+		Vector3 trainPosition = GameObject.Find("train").transform.position;
 		// Only the train's x is used; the ground y is fixed at -2.
-		train1.y = 0f;
+		trainPosition.y = 0f;
 
 		// Second ground piece goes 31.30 units ahead of the train, the first 4 units ahead, so
 		// both cover the view; if the train is at x = 10 they land at 14 and 41.3.
-		float l = 31.30f;
+		float secondGroundOffset = 31.30f;
 
         switch (randomBackground)
         {
@@ -118,8 +118,8 @@ public class tothefuture : MonoBehaviour {
 				// The chosen scenery is activated before the Find calls, since GameObject.Find
 				// does not return inactive objects.
 				scenery1.SetActive (true);
-				GameObject.Find ("ground1-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground1-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground1-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground1-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery2.SetActive (false);
 				scenery3.SetActive (false);
 				scenery4.SetActive (false);
@@ -130,8 +130,8 @@ public class tothefuture : MonoBehaviour {
 
             case 2:
 				scenery2.SetActive (true);
-				GameObject.Find ("ground2-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground2-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground2-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground2-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery1.SetActive (false);
 				scenery3.SetActive (false);
 				scenery4.SetActive (false);
@@ -142,8 +142,8 @@ public class tothefuture : MonoBehaviour {
 
             case 3:
 				scenery3.SetActive (true);
-				GameObject.Find ("ground3-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground3-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground3-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground3-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery1.SetActive (false);
 				scenery2.SetActive (false);
 				scenery4.SetActive (false);
@@ -155,8 +155,8 @@ public class tothefuture : MonoBehaviour {
 
             case 4:
 				scenery4.SetActive (true);
-				GameObject.Find ("ground4-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground4-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground4-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground4-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery1.SetActive (false);
 				scenery2.SetActive (false);
 				scenery3.SetActive (false);
@@ -168,8 +168,8 @@ public class tothefuture : MonoBehaviour {
 
             case 5:
 				scenery5.SetActive (true);
-				GameObject.Find ("ground5-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground5-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground5-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground5-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery1.SetActive (false);
 				scenery2.SetActive (false);
 				scenery3.SetActive (false);
@@ -181,8 +181,8 @@ public class tothefuture : MonoBehaviour {
 
             case 6:
 				scenery6.SetActive (true);
-				GameObject.Find ("ground6-1").transform.position = new Vector3 (train1.x + 4f, -2f, 0);
-				GameObject.Find ("ground6-2").transform.position = new Vector3 (train1.x + l, -2f, 0);
+				GameObject.Find ("ground6-1").transform.position = new Vector3 (trainPosition.x + 4f, -2f, 0);
+				GameObject.Find ("ground6-2").transform.position = new Vector3 (trainPosition.x + secondGroundOffset, -2f, 0);
 				scenery1.SetActive (false);
 				scenery2.SetActive (false);
 				scenery3.SetActive (false);
