@@ -209,7 +209,7 @@ public class move : MonoBehaviour {
 		if (Fuel < 25f) {
 			
 			anim.speed = anim.speed + 0.1F;
-			Fuel = 30F;
+			Fuel = maxFuel;
 
 			// The coal object's button component plays the refuel sound.
 			GameObject go = GameObject.Find("coal");
