@@ -39,7 +39,7 @@ public class SmokeMoving : MonoBehaviour {
 
             particleSystem.SetParticles(points, numParticlesAlive);
             // Emission grows with speed; at speed 0 this line is skipped, and at 30 it gives 60.
-            particleSystem.GetComponent<ParticleSystem>().emissionRate = (roundedSpeed+10)*1.5f;
+            particleSystem.emissionRate = (roundedSpeed+10)*1.5f;
         }
 	}
 	
