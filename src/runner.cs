@@ -8,8 +8,7 @@ public class runner : MonoBehaviour {
 
     void Update()
     {
-        float moveHorizontal = 1f;
-        GetComponent<Rigidbody2D>().velocity = new Vector2(moveHorizontal * 3, GetComponent<Rigidbody2D>().velocity.y);
+        GetComponent<Rigidbody2D>().velocity = new Vector2(3, GetComponent<Rigidbody2D>().velocity.y);
 
     }
 }
